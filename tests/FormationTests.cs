@@ -47,6 +47,24 @@ public class FormationTests
     }
 
     [Fact]
+    public void CirclePutsEachAnimalOnItsOwnPointWithinRange()
+    {
+        for (int run = 0; run < 20; ++run)
+        {
+            var formation = new CircleFormation(25, 10);
+            var animals = Place(formation, 25);
+            float range = 10 * formation.Scale;
+            foreach (var animal in animals)
+            {
+                Vector3 p = animal.position;
+                Assert.Equal(0f, p.y);
+                Assert.True(p.x * p.x + p.z * p.z <= range * range, $"({p.x}, {p.z}) is outside the range");
+            }
+            Assert.Equal(25, animals.Select(a => (a.position.x, a.position.z)).Distinct().Count());
+        }
+    }
+
+    [Fact]
     public void CustomPlacesAnimalsOnTheGivenPoints()
     {
         var points = new List<Vector3> { new Vector3(1, 2, 3), new Vector3(-4, 0, 5) };

@@ -89,7 +89,7 @@ namespace Formation
 		    for (int i = 0; pos_a.x <= _range; i++) {
 			    pos_a.x = i * stride;
 			    pos_b.x = -i * stride;
-			    for (int j = 0; pos_a.sqrMagnitude <= _range * _range; j++) {
+			    for (int j = 0; new Vector2 (pos_a.x, j * stride).sqrMagnitude <= _range * _range; j++) {
 				    pos_a.y = j * stride;
 				    pos_b.y = -j * stride;
 				    poses.Add (pos_a);
