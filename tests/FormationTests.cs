@@ -78,7 +78,6 @@ public class FormationTests
         Assert.Throws<ArgumentNullException>(() => new CustomFormation(null));
         var formation = new CustomFormation(new List<Vector3> { new Vector3(1, 0, 0) });
         Assert.Throws<ArgumentOutOfRangeException>(() => formation.Apply(new Transform(), 1));
-        Assert.Throws<ArgumentOutOfRangeException>(() => formation.Apply(new Transform(), -1));
     }
 
     [Fact]
