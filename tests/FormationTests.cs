@@ -60,7 +60,7 @@ public class FormationTests
                 Assert.Equal(0f, p.y);
                 Assert.True(p.x * p.x + p.z * p.z <= range * range, $"({p.x}, {p.z}) is outside the range");
             }
-            Assert.Equal(25, animals.Select(a => (a.position.x, a.position.z)).Distinct().Count());
+            Assert.Equal(25, animals.Select(Pos).Distinct().Count());
         }
     }
 
