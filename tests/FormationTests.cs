@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using AnimalEditor.Population;
 using Formation;
 using UnityEngine;
@@ -47,7 +48,7 @@ public class FormationTests
     }
 
     [Fact]
-    public void CirclePutsEachAnimalOnItsOwnPointWithinRange()
+    public async Task CirclePutsEachAnimalOnItsOwnPointWithinRange()
     {
         for (int run = 0; run < 20; ++run)
         {
@@ -62,6 +63,10 @@ public class FormationTests
             }
             Assert.Equal(25, animals.Select(Pos).Distinct().Count());
         }
+
+        var atCentre = Task.Run(() => Place(new CircleFormation(4, 0), 4));
+        Assert.Same(atCentre, await Task.WhenAny(atCentre, Task.Delay(5000)));
+        Assert.All(await atCentre, animal => Assert.Equal((0f, 0f, 0f), Pos(animal)));
     }
 
     [Fact]

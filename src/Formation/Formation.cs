@@ -86,7 +86,7 @@ namespace Formation
 		    Vector2 pos_b = Vector2.zero;
 		    // Walks grid points inside the circle in all four quadrants, so axis points are added
 		    // more than once.
-		    for (int i = 0; pos_a.x <= _range; i++) {
+		    for (int i = 0; stride > 0 && pos_a.x <= _range; i++) {
 			    pos_a.x = i * stride;
 			    pos_b.x = -i * stride;
 			    for (int j = 0; new Vector2 (pos_a.x, j * stride).sqrMagnitude <= _range * _range; j++) {
