@@ -13,7 +13,7 @@ namespace Formation
         protected int _count;
         protected float _scale;
 
-        private Dictionary<Transform, Vector3> _customePositions = new Dictionary<Transform, Vector3>();
+        private Dictionary<Transform, Vector3> _customPositions = new Dictionary<Transform, Vector3>();
 
         protected IFormation(int count = 0, float scale = 1)
         {
@@ -40,12 +40,12 @@ namespace Formation
         public void SetCustomPosition(Transform transform, Vector3 position)
         {
             transform.position = position;
-            _customePositions[transform] = position;
+            _customPositions[transform] = position;
         }
 
         public void ClearCustoms()
         {
-            _customePositions.Clear();
+            _customPositions.Clear();
         }
 
         /// <summary>
@@ -54,7 +54,7 @@ namespace Formation
         /// </summary>
         protected void SetTransform(Transform transform, Vector3 position)
         {
-            if (_customePositions.ContainsKey(transform))
+            if (_customPositions.ContainsKey(transform))
             {
                 return;
             }
